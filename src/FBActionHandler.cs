@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Persistent singleton that builds the friend leaderboard and handles gift requests. It also
@@ -227,6 +228,7 @@ public class FBActionHandler : MonoBehaviour {
 		// fills scoresList again.
 		FacebookManager.Instance.scoresList = null;
 		FacebookManager.Instance.friendList = null;
+		StartCoroutine(WaitForLoadScorePanel());
         FacebookManager.Instance.QueryScores();
 		GetInvitableFriends ();
 
@@ -245,6 +247,8 @@ public class FBActionHandler : MonoBehaviour {
 		}
 		Debug.Log ("wait for 2");
 		LoadScorePanel();
+		// The friends without a score are ranked after these rows, once their list comes.
+		FacebookManager.Instance.GetFriends();
 	}
 	public bool isFightAvailable()
 	{

@@ -59,7 +59,9 @@ public class FBEventReceiver : MonoBehaviour {
 			case FB_EVENTS.FRIEND_SCORE_FAILED:
 				break;
 			case FB_EVENTS.FRIEND_LIST_SUCCESS:
-				break;
+				// The friends without a score join the list, which then shows as for the scores.
+				FBActionHandler.Instance.LoadFriends();
+				goto case FB_EVENTS.FRIEND_SCORE_SUCCESS;
 			
 			case FB_EVENTS.FRIEND_LIST_FAILED:
 				break;

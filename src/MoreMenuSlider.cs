@@ -19,6 +19,7 @@ public class MoreMenuSlider : MonoBehaviour {
     public Image blackLayerImage;
     public GameObject facebookLikeGO;
     const string KEY_FB_LIKE = "keyFbLike";
+    const string FACEBOOK_PAGE_LINK = "https://link.example/facebook";
 
     // For celebration
     public ParticleSystem celebrationPS;
@@ -152,6 +153,9 @@ public class MoreMenuSlider : MonoBehaviour {
     }
 
     public void FacebookLike() {
+        Application.OpenURL(FACEBOOK_PAGE_LINK);
+        PlayerPrefs.SetInt(KEY_FB_LIKE, 1);
+        facebookLikeGO.SetActive(false);
     }
 
     public void DoCelebration() {

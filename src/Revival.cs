@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Notification;
+using static Notification;
 
 /// <summary>
 /// Drains the bar over five seconds once enabled, then closes the popup a single time.

@@ -1,0 +1,22 @@
+/// <summary>
+/// The outcomes of the Facebook calls, fired through FBActionHandler.FireFBEvent.
+/// </summary>
+public enum FB_EVENTS
+{
+    LOGIN_SUCCESS,
+    LOGIN_FAILED,
+    LOGOUT,
+    GIFT_SEND_SUCCESS,
+    GIFT_SEND_FAILED,
+    CHALLENGE_SUCCESS,
+    CHALLENGE_FAILED,
+    FRIEND_SCORE_SUCCESS,
+    FRIEND_SCORE_FAILED,
+    FRIEND_LIST_SUCCESS,
+    FRIEND_LIST_FAILED,
+    SCORE_SEND_SUCCESS,
+    SCORE_SEND_FAILED,
+    CONNECTION_FAILURE,
+    SHARE_FAILED,
+    INVITE_FAILED,
+}
