@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class World : IDisposable
 {
-    const string GRAPH = @"{ ""player"": { ""id"": ""1"", ""name"": ""Pat"", ""score"": 30 },
+    protected const string GRAPH = @"{ ""player"": { ""id"": ""1"", ""name"": ""Pat"", ""score"": 30 },
         ""friends"": [ { ""id"": ""2"", ""name"": ""Maria"", ""score"": 42 }, { ""id"": ""3"", ""name"": ""Tom"", ""score"": 17 }, { ""id"": ""4"", ""name"": ""Lena"" } ],
         ""invitable_friends"": [ { ""id"": ""9"", ""first_name"": ""Sam"" } ],
         ""apprequests"": [ { ""id"": ""7"", ""from"": ""2"", ""message"": ""stars"", ""object"": { ""id"": ""8"", ""type"": ""gift"" } } ] }";
@@ -25,11 +25,15 @@ public abstract class World : IDisposable
         GraphServer.Load(GRAPH);
     }
 
-    /// <summary>Starts the app; the tutorial was seen unless a test says otherwise.</summary>
+    /// <summary>
+    /// Starts the app and closes the featured ad that a launch may show; the tutorial was seen
+    /// unless a test says otherwise.
+    /// </summary>
     protected static void Boot(bool tutorialSeen = true)
     {
         if (tutorialSeen) PlayerPrefs.SetInt("key_tutorial", 1);
         Host.Boot();
+        if (FeaturedAdUi.isOpen) FeaturedAdUi.Close();
     }
 
     protected static void Do(params string[] commands)
@@ -38,6 +42,11 @@ public abstract class World : IDisposable
     }
 
     protected static string Screen { get { return string.Join("\n", Engine.Screen()); } }
+
+    protected static string Scene { get { return UnityEngine.Application.loadedLevelName; } }
+
+    protected static int Stars { get { return IStore.GetBalance("vc"); } }
+
 
     protected static T Get<T>(string name) where T : Component
     {
