@@ -85,7 +85,7 @@ public static class Host
                 object value = argument == null ? null : Value(argument, parameters[0].ParameterType);
                 if (argument != null && value == null) continue;
                 try { m.Invoke(script, argument == null ? null : new[] { value }); }
-                catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException.ToString()); Engine.Print("Exception: " + e.InnerException.Message); }
+                catch (TargetInvocationException e) { Engine.Fail(e.InnerException); }
                 return;
             }
         Engine.Print("no method " + method + (argument == null ? "" : " taking " + argument) + " on " + target);

@@ -83,9 +83,9 @@ namespace UnityEngine
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody2D>() != null) return t.GetComponent<Rigidbody2D>();
-                return null;
+                Rigidbody2D body = null;
+                for (Transform t = transform; body == null && t != null; t = t.parent) body = t.GetComponent<Rigidbody2D>();
+                return body;
             }
         }
     }
@@ -156,7 +156,8 @@ namespace UnityEngine
                 Vector2 d = q - p;
                 float t = Mathf.Clamp01(Vector2.Dot(c - p, d) / Mathf.Max(Vector2.Dot(d, d), 1e-6f));
                 Vector2 onSegment = p + d * t;
-                if ((c - onSegment).magnitude < best) { best = (c - onSegment).magnitude; nearest = onSegment; }
+                float distance = (c - onSegment).magnitude;
+                if (distance < best) { best = distance; nearest = onSegment; }
             }
             if (best >= ball.radius) return;
             Rigidbody2D body = ball.attachedRigidbody;

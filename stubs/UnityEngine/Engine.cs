@@ -201,7 +201,8 @@ namespace UnityEngine
             return found;
         }
 
-        static void Fail(System.Exception e)
+        /// <summary>A script's exception: kept in Errors and printed.</summary>
+        public static void Fail(System.Exception e)
         {
             Errors.Add(e.ToString());
             Print("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
