@@ -102,10 +102,12 @@ public static class Host
         return null;
     }
 
-    /// <summary>The scene, each active Text, and what the device and the services have open.</summary>
+    /// <summary>The scene, each active Text, the mines on the ring, and what the device and the services have open.</summary>
     static void Show()
     {
         foreach (string line in Engine.Screen()) Engine.Print(line);
+        int mines = Engine.Find("Mine(Clone)").Count;
+        if (mines > 0) Engine.Print("  mines on the ring: " + mines);
         if (MobileNativePopups.OpenDialog != null) Engine.Print("  dialog: " + MobileNativePopups.OpenDialog);
         if (PushNotification.isNotificationPopUpOpen) Engine.Print("  push notice open");
         if (FeaturedAdUi.isOpen) Engine.Print("  featured ad open");

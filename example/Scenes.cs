@@ -10,7 +10,6 @@ using UnityEngine.UI;
 public static class Scenes
 {
     static readonly string[] PRIZES = { "10", "25", "50", "75", "100", "150", "200", "500" };
-    static readonly float[] MINE_ANGLES = { 200f, 320f };
 
     /// <summary>In the order of Navigation.LEVEL.</summary>
     public static void Register()
@@ -236,18 +235,16 @@ public static class Scenes
         ring.AddComponent<EdgeCollider2D>();
         ring.AddComponent<CircleEdgeCollider2D>().Radius = 2.5f;
         Add<CircleController>("CircleController", game).circle = ring;
-        foreach (float angle in MINE_ANGLES)
-        {
-            GameObject mine = Go("Mine", ring);
-            mine.transform.localPosition = new Vector3(Mathf.Sin(angle * Mathf.Deg2Rad), Mathf.Cos(angle * Mathf.Deg2Rad), 0) * 2.3f;
-            CircleCollider2D trigger = mine.AddComponent<CircleCollider2D>();
-            trigger.radius = 0.2f;
-            trigger.isTrigger = true;
-            SpriteRenderer sprite = Add<SpriteRenderer>("Sprite", mine);
-            sprite.color = new Color(1f, 0.2f, 0.2f);
-            mine.AddComponent<BlipBlip>().rend = sprite;
-            mine.AddComponent<BombHitCheck>();
-        }
+        // The mine that CircleController copies round the ring: at its top, just inside the edge.
+        GameObject mine = prefabs.mine = Engine.Asset(Go("Mine"));
+        mine.transform.localPosition = new Vector3(0, 2.3f, 0);
+        CircleCollider2D trigger = mine.AddComponent<CircleCollider2D>();
+        trigger.radius = 0.2f;
+        trigger.isTrigger = true;
+        SpriteRenderer sprite = Add<SpriteRenderer>("Sprite", mine);
+        sprite.color = new Color(1f, 0.2f, 0.2f);
+        mine.AddComponent<BlipBlip>().rend = sprite;
+        mine.AddComponent<BombHitCheck>();
 
         GameObject ball = Go("Ball", game);
         ball.layer = Layers.Ball;

@@ -21,6 +21,21 @@ public class CircleController : MonoBehaviour
         rotationSpeed = 240f;
         mainCam = Camera.main;
         circleRB = circle.GetComponent<Rigidbody2D>();
+        PlaceMines();
+	}
+
+	/// <summary>
+	/// The ring carries the mines that DifficultyManager chose in its Awake, spread over all but the
+	/// right quarter, where the ball's first push takes it, so no game ends on its first bounce.
+	/// </summary>
+	void PlaceMines ()
+	{
+		for (int mine = 0; mine < DifficultyManager.initMines; mine++)
+		{
+			GameObject go = (GameObject)Instantiate(Prefabs.instance.mine);
+			go.transform.SetParent(circle.transform);
+			go.transform.RotateAround(circle.transform.position, Vector3.forward, -45f + 270f * (mine + .5f) / DifficultyManager.initMines);
+		}
 	}
 
 	/// <summary>

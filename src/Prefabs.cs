@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The effects that the gameplay copies: the ball's hit and the mine's explosion.
+/// What the gameplay copies: the ball's hit, the mine's explosion and the mine itself.
 /// </summary>
 public class Prefabs : MonoBehaviour
 {
     public static Prefabs instance;
     public GameObject hitParticle;
     public GameObject explosionParticle;
+    public GameObject mine;
 
     void Awake()
     {

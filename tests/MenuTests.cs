@@ -204,7 +204,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void TheDifficultyTakesTheFirstRangeOfTheBestScoreAndFallsBackToFiveMines()
+    public void TheDifficultyTakesTheFirstRangeOfTheBestScoreFallsBackToFiveMinesAndPutsThemOnTheRing()
     {
         Variation variation = new Variation { minBest = 10, maxBest = 29, percentage = new[] { new Percentage { min = 1, max = 50, mines = 4 } } };
         Assert.True(variation.IsInRange(10) && variation.IsInRange(29));
@@ -215,5 +215,8 @@ public class MenuTests : World
         Boot();
         Do("click Manage GameStart", "wait 1");
         Assert.Contains(DifficultyManager.initMines, new[] { 5, 6 });
+        Assert.Equal(DifficultyManager.initMines, Engine.Find("Mine(Clone)").Count(mine => mine.transform.parent.name == "Circle"));
+        Until(() => Scene == "Menu");
+        Assert.True(ScoreManager.score > 0);
     }
 }
