@@ -121,7 +121,7 @@ public class FacebookManager
 
     public void ShareScoreOnFB(Action<bool> done, int score)
     {
-        FB.ShareLink(null, Text(() => Messages.shared_title), Text(() => Messages.just_managed_a_score), null, (IShareResult result) => {
+        FB.ShareLink(null, Text(() => Messages.shared_title), string.Format(Text(() => Messages.just_managed_a_score), score), null, (IShareResult result) => {
             done(result.Error == null);
             if (result.Error != null)
             {

@@ -48,10 +48,7 @@ public class Messages {
     public static string challenge = "CHALLENGE";
     public static string connect = "CONNECT";
     public static string invite_your_friends = "INVITE";
-    /// <summary>
-    /// The score 100 is fixed inside the text, not filled in from the player's score.
-    /// </summary>
-    public static string just_managed_a_score = "Just managed a score in #mineboom of 100! Download the game at https://link.example/score";
+    public static string just_managed_a_score = "Just managed a score in #mineboom of {0}! Download the game at https://link.example/score";
     public static string send_gift = "SEND GIFT";
     public static string these_stars_are = "These stars are yours!";
     public static string you = "You";

@@ -168,7 +168,7 @@ public class GameTests : World
         Assert.Contains("PopUp/Title: CONGRATULATION!", Screen);
         Do("click Notification Submit", "wait 1");
         Assert.Contains("Score_Shared", AnalyticsService.Events);
-        Assert.Contains(Messages.just_managed_a_score, Facebook.Unity.GraphServer.Sent.Single());
+        Assert.Contains(string.Format(Messages.just_managed_a_score, ScoreManager.score), Facebook.Unity.GraphServer.Sent.Single());
         Assert.False(GreatScoreShare.IsToShowGreatScorePopUp());
     }
 
