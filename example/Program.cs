@@ -58,7 +58,7 @@ public static class Host
             case "wait": Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture)); return;
             case "show": Show(); return;
             case "offline": UnityEngine.Application.internetReachability = argument == "on" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; return;
-            case "video": AdManager.VideoLoaded = argument == "on"; return;
+            case "video": AdManager.VideoLoaded = argument != "off"; AdManager.VideoSkipped = argument == "skip"; return;
             case "permission": NativeActivity.DeviceAnswer = (PermissionAnswer)Enum.Parse(typeof(PermissionAnswer), argument, true); return;
             case "push": PushNotification.Arrive(string.Join(" ", words.Skip(1))); return;
             case "quit": UnityEngine.Application.Quit(); return;

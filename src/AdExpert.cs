@@ -81,8 +81,8 @@ public class AdExpert : MonoBehaviour
         Navigation.instance.LoadLevel(Navigation.LEVEL.MENU);
     }
 
-    public void ShowVideoAd(VideoType videoType)
+    public void ShowVideoAd(VideoType videoType, System.Action watched = null)
     {
-        AdManager.Show(AdType.RewardVideo, videoType);
+        AdManager.Show(AdType.RewardVideo, videoType, watched);
     }
 }

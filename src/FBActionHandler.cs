@@ -125,6 +125,10 @@ public class FBActionHandler : MonoBehaviour {
 								
 								FB.API(obID, Facebook.Unity.HttpMethod.DELETE,
 								       (IGraphResult myGraphresult) => {
+									// A request that stays pending is granted when it is deleted.
+									if (myGraphresult.Error != null) {
+										return;
+									}
 									FB.API(FBIntegration.Util.GetPictureURL(fromID.ToString(), 128, 128), Facebook.Unity.HttpMethod.GET,
 									       (IGraphResult pictureResult) => {
 
@@ -360,6 +364,7 @@ public class FBActionHandler : MonoBehaviour {
             Destroy(child.gameObject);
         }
 		userCount = 0;
+		userRank = 0;
 		scorePresent.Clear ();
         foreach (object score in FacebookManager.Instance.scoresList)
         {

@@ -37,14 +37,17 @@ public class FacebookUIManager : MonoBehaviour {
     }
 
     void DoInitWorks() {
+        // Without a login there is nothing to load, and the user stays logged out.
+        if(!FacebookManager.Instance.IsLoggedIn) {
+            return;
+        }
         FacebookManager.Instance.FetchUserID();
         FBActionHandler.Instance.GetRequests();
         FBActionHandler.Instance.LoadScore();
         FBActionHandler.Instance.RepositionFriendList();
         FBActionHandler.Instance.UpdateScoreLocalization();
         FBActionHandler.Instance.ShowFriendListUI(true);
-        // Set after init even when called from Start without a login, so later scene loads treat
-        // the user as logged in.
+        // Later scene loads treat the user as logged in.
         isLoggedIn = true;
     }
     

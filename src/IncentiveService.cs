@@ -49,13 +49,17 @@ public class IncentiveService : MonoBehaviour {
 
     void OnEnable() {
         Soomla.Store.StoreEvents.OnCurrencyBalanceChanged += onCurrencyBalanceChanged;
+
+        // Polls every 3 seconds after a 1 second delay, because video availability can change
+        // while the menu is open.
+        InvokeRepeating("CheckToShowOfferRealTime", 1f, 3f);
     }
 
     void OnDisable() {
         Soomla.Store.StoreEvents.OnCurrencyBalanceChanged -= onCurrencyBalanceChanged;
 
-        // Stops the repeating video-offer check, so it does not keep running while the object is
-        // disabled.
+        // Stops the repeating video-offer check while the object is disabled; OnEnable starts it
+        // again.
         CancelInvoke();
     }
 
@@ -74,10 +78,6 @@ public class IncentiveService : MonoBehaviour {
 
         // Hiding everything first means each offer only has to switch its own button on.
         GiveIncentiveOffers();
-
-        // Polls every 3 seconds after a 1 second delay, because video availability can change
-        // while the menu is open.
-        InvokeRepeating("CheckToShowOfferRealTime", 1f, 3f);
     }
 
     void GiveIncentiveOffers() {
@@ -229,10 +229,8 @@ public class IncentiveService : MonoBehaviour {
 
     public void ShowVideoForRuby() {
         rubyForVideoButton.SetActive(false);
-        AdManager.Show(AdType.RewardVideo, VideoType.INCENTIVE_BONUS);
-        // The reward is granted after a fixed half-second delay, not on a completion callback from
-        // the ad.
-        Invoke("GiveRubyForVideo", 0.5f);
+        // The reward comes only once the video has been watched to its end.
+        AdManager.Show(AdType.RewardVideo, VideoType.INCENTIVE_BONUS, GiveRubyForVideo);
     }
 
     public void GiveRubyForVideo() {

@@ -46,10 +46,9 @@ public class PV
     };
 
     /// <summary>
-    /// Only 1 is cached: Vect(2f) returns a new vector, not VECTOR_2. The Vector3 is narrowed to
-    /// Vector2, which drops z.
+    /// Only 1 is cached: Vect(2f) returns a new vector, not VECTOR_2.
     /// </summary>
-    public static Vector2 Vect(float value)
+    public static Vector3 Vect(float value)
     {
         return Vects.ContainsKey(value) ? Vects[value] : new Vector3(value, value, 1f);
     }

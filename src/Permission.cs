@@ -22,12 +22,17 @@ public class Permission : MonoBehaviour
     }
 
     void Start () {
-        // Handlers subscribe on a static event and are never removed, so a destroyed instance
-        // stays subscribed.
+        // Handlers subscribe on a static event until this instance is destroyed.
         NativeActivity.OnPermissionGranted += OnPermissionGranted;
         NativeActivity.OnPermissionDeniedOnce += OnPermissionDenied;
         NativeActivity.OnPermissionDeniedForever += OnPermissionDeniedForever;
 	}
+
+    void OnDestroy () {
+        NativeActivity.OnPermissionGranted -= OnPermissionGranted;
+        NativeActivity.OnPermissionDeniedOnce -= OnPermissionDenied;
+        NativeActivity.OnPermissionDeniedForever -= OnPermissionDeniedForever;
+    }
 
     public void OpenPermissionPopup()
     {

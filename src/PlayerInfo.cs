@@ -16,13 +16,16 @@ public class PlayerInfo : MonoBehaviour
         itemImage.GetComponent<SpriteRenderer>().sprite = character.Sprite;
     }
     /// <summary>
-    /// Deselecting all first leaves exactly one highlighted background after this call.
+    /// Deselecting all first leaves exactly one highlighted background after this call; an item
+    /// that could not be bought leaves the highlight where it was.
     /// </summary>
     public void Select()
     {
-        DeselectAll();
-        Buy();
-        bg.sprite = selectedSprite;
+        if (Buy())
+        {
+            DeselectAll();
+            bg.sprite = selectedSprite;
+        }
     }
 
     public void DeselectAll()
@@ -41,12 +44,13 @@ public class PlayerInfo : MonoBehaviour
         
 
     }
-    void Buy()
+    bool Buy()
     {
         // The GameObject name serves as the store item id.
         if (IStore.IsPurchased(gameObject.name))
         {
             PlayerPurchaseManager.SelectPlayer(this);
+            return true;
         }
         else
         {
@@ -57,10 +61,12 @@ public class PlayerInfo : MonoBehaviour
                 PurchasePage.SetPlayerStatus(this, true);
                 PlayerPurchaseManager.SelectPlayer(this);
                 SoundManager.instance.PlaySound(SoundManager.instance.sound_Celebration);
+                return true;
             }else
             {
                 Shaker.instance.Shake();
                 SoundManager.instance.PlaySound(SoundManager.instance.sound_NotEnoughRuby);
+                return false;
             }
         }
     }

@@ -41,10 +41,8 @@ public class RubyForVideo : MonoBehaviour
     public void ShowVideo()
     {
         rubyForVideo.SetActive(false);
-        AdExpert.instance.ShowVideoAd(VideoType.INCENTIVE_BONUS);
-        // The 25 currency is granted half a second after the ad call whatever the ad outcome,
-        // since nothing here waits on a completion callback.
-        Invoke("DoCelebration", .5f);
+        // The 25 currency is granted only once the video has been watched to its end.
+        AdExpert.instance.ShowVideoAd(VideoType.INCENTIVE_BONUS, DoCelebration);
     }
 
     public void DoCelebration()

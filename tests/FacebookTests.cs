@@ -132,9 +132,11 @@ public class FacebookTests : World
     }
 
     [Fact]
-    public void AnOfflineLoginFails()
+    public void AStartWithoutALoginAndAnOfflineLoginStayLoggedOut()
     {
         Boot();
+        Do("wait 1");
+        Assert.False(FacebookUIManager.isLoggedIn);
         Do("offline on", "click FBActionHandler FBLogin", "wait 1");
         Assert.False(FacebookManager.Instance.IsLoggedIn);
         Assert.Contains("FacebookButton/connect: CONNECT", Screen);

@@ -46,10 +46,14 @@ public class MenuTests : World
         Do("click IncentiveService GiveFirstTimeFreeRuby", "wait 3");
         Assert.Equal(80, Stars);
         Assert.Contains("IncentiveService/FreeStarsTaken: +80", Screen);
-        Do("click RubyForVideo ShowVideo", "wait 3");
+        Do("video skip", "click RubyForVideo ShowVideo", "click IncentiveService ShowVideoForRuby", "wait 3");
+        Assert.Equal(80, Stars);
+        Do("video on", "click RubyForVideo ShowVideo", "wait 3");
         Assert.Equal(105, Stars);
         Assert.Contains("RewardVideo INCENTIVE_BONUS", AdManager.Shown);
         Assert.Contains("IncentiveService/StarCount: 105", Screen);
+        Do("click IncentiveService ShowVideoForRuby", "wait 3");
+        Assert.Equal(130, Stars);
         Do("click Navigation LoadLevel STATS", "wait 1", "back", "wait 1");
         Assert.DoesNotContain("FreeStarsButton", Screen);
     }
@@ -107,6 +111,8 @@ public class MenuTests : World
         Assert.DoesNotContain("tiger/Price", Screen);
         Do("click koala Select");
         Assert.False(IStore.IsPurchased("koala"));
+        Assert.Same(Get<PlayerInfo>("tiger").selectedSprite, Get<PlayerInfo>("tiger").bg.sprite);
+        Assert.Same(Get<PlayerInfo>("koala").deslectedSprite, Get<PlayerInfo>("koala").bg.sprite);
         Assert.Equal(1, SoundManager.instance.sound_NotEnoughRuby.timesPlayed);
         Do("back", "wait 1", "click Manage GameStart", "wait 1");
         Assert.Equal("tiger", Get<Ball>("Ball").GetComponent<SpriteRenderer>().sprite.name);

@@ -258,6 +258,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 if (b.live) { b.live = false; Call(b, "OnDisable"); }
+                Call(b, "OnDestroy");
                 Stop(b);
                 invokes.RemoveAll(i => i.owner == b);
             }
