@@ -90,8 +90,8 @@ public class Navigation : MonoBehaviour {
     }
 
     public void Back() {
-        // Scene 0 is the menu, so back there asks to exit instead of navigating.
-        if(Application.loadedLevel == 0) {
+        // Back on the menu asks to exit instead of navigating.
+        if(Application.loadedLevel == (int)LEVEL.MENU) {
             AppExit();
         } else {
             GlobalData.isInGameOver = false;

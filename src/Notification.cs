@@ -67,7 +67,7 @@ public class Notification : MonoBehaviour
     {
         StartCoroutine(ShowingProgressBar(delegate(bool isShown)
             {
-                isShowing(isShown ? true : false);
+                isShowing(isShown);
             }
         ));
     }
@@ -300,7 +300,7 @@ public class Notification : MonoBehaviour
     {
         StartCoroutine(ClosingPopUp(delegate(bool isClosed) 
             {
-                done(isClosed ? true : false);
+                done(isClosed);
             }
         ));
     }
